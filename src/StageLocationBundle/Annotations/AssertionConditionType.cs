@@ -1,0 +1,16 @@
+namespace Rendario.Common.StageLocationBundle.Annotations
+{
+    /// <summary>
+    /// Conditions an assertion method checks on its argument.
+    /// </summary>
+    public enum AssertionConditionType
+    {
+        IS_TRUE = 0,
+
+        IS_FALSE = 1,
+
+        IS_NULL = 2,
+
+        IS_NOT_NULL = 3
+    }
+}
