@@ -320,7 +320,7 @@ namespace Rendario.Common.Quantities
         public int CompareToNormalized(uint tolerance, Angle compareToValue)
         {
             long difference;
-            return CompareTo(tolerance, compareToValue, out difference);
+            return CompareToNormalized(tolerance, compareToValue, out difference);
         } 
         
         #endregion

@@ -179,12 +179,12 @@ namespace Rendario.Common.Types
 			// Make intValue lexicographically ordered as a twos-complement int
 			if (intValue < 0)
 			{
-				intValue = Int32.MinValue - intValue;
+				intValue = Int64.MinValue - intValue;
 			}
 			// Make intCompareToValue lexicographically ordered as a twos-complement int
 			if (intCompareToValue < 0)
 			{
-				intCompareToValue = Int32.MinValue - intCompareToValue;
+				intCompareToValue = Int64.MinValue - intCompareToValue;
 			}
 
 			// Now we can compare without introducing rounding error.

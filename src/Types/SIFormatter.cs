@@ -206,7 +206,7 @@ namespace Rendario.Common.Types
         {
             switch (siFormat)
             {
-                case SIFormat.Standard:
+                case SIFormat.SI:
                     return ToSIFormat(value, unit, minimumPrefix, maximumPrefix, numberOfFractionDigits, precision, maximumMagnitude);
 
                 case SIFormat.Scientific:

@@ -8,7 +8,7 @@ namespace Rendario.Common.Quantities.CompositeQuantities
     /// Width and height as Length values, whose setters reject null and negatives. A default
     /// instance has null fields that read as zero lengths, so it reads as Zero rather than Empty.
     /// </summary>
-    public struct Size2DLength : IEquatable<Size2DLength>
+    public struct Size2DLength : ICompositeQuantityCustomSerialization, IEquatable<Size2DLength>
     {
         private Length width;
         private Length height;

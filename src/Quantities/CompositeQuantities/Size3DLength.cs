@@ -8,7 +8,7 @@ namespace Rendario.Common.Quantities.CompositeQuantities
     /// Width, height and depth as Length values. Setters refuse null and negative input. A default
     /// instance has null fields that read as zero lengths, so it behaves like Zero, not Empty.
     /// </summary>
-    public struct Size3DLength : IEquatable<Size3DLength>
+    public struct Size3DLength : ICompositeQuantityCustomSerialization, IEquatable<Size3DLength>
     {
         private Length width;
         private Length height;

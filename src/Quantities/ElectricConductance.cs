@@ -1,0 +1,64 @@
+using System;
+using System.ComponentModel;
+using System.Runtime.Serialization;
+
+using Rendario.Common.Types;
+
+namespace Rendario.Common.Quantities
+{
+    /// <summary>
+    /// Represents an electric conductance, internally always expressed in Siemens.
+    /// </summary>
+    [Serializable]
+    public class ElectricConductance : Quantity
+    {
+        /// <summary>
+        /// The unit every ElectricConductance is expressed in.
+        /// </summary>
+        public static Unit FixedUnit = Unit.Siemens;
+
+        #region Constructors
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ElectricConductance"/> class with no value.
+        /// </summary>
+        public ElectricConductance() : this(Double.NaN) { }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ElectricConductance"/> class with no value.
+        /// </summary>
+        internal ElectricConductance(int exponent) : this(Double.NaN, exponent) { }
+
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ElectricConductance"/> class.
+        /// </summary>
+        /// <param name="value">Provides the value in Siemens.</param>
+        public ElectricConductance(double value) : this(value, 1) { }
+
+        /// <summary>
+        /// Internal Constructor
+        /// </summary>
+        internal ElectricConductance(double value, int exponent) : base(value, FixedUnit, exponent) { }
+
+        /// <summary>
+        /// Constructor for serialization purposes.
+        /// </summary>
+        public ElectricConductance(SerializationInfo info, StreamingContext context)
+            : this(Quantity.GetSerializationValue(info), Quantity.GetSerializationExponent(info)) { }
+
+        #endregion
+
+        #region Dimension
+
+        /// <summary>
+        /// Indicates the Dimension of the Quantity, raised to its exponent.
+        /// </summary>
+        [Browsable(false), EditorBrowsable(EditorBrowsableState.Advanced)]
+        public override QuantityDimension Dimension
+        {
+            get { return new QuantityDimension(length: -2 * this.Exponent, mass: -this.Exponent, time: 3 * this.Exponent, electricCurrent: 2 * this.Exponent); }
+        }
+
+        #endregion
+    }
+}
