@@ -25,9 +25,11 @@ namespace Rendario.Common.Quantities
         public ElectricCharge() : this(Double.NaN) { }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="ElectricCharge"/> class with no value.
+        /// Initializes a new instance of the <see cref="ElectricCharge"/> class with no value. It is private,
+        /// not internal, so that new ElectricCharge(2) elsewhere in the assembly means a value; the cache
+        /// still reaches it non-publicly.
         /// </summary>
-        internal ElectricCharge(int exponent) : this(Double.NaN, exponent) { }
+        private ElectricCharge(int exponent) : this(Double.NaN, exponent) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ElectricCharge"/> class.

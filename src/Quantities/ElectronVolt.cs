@@ -24,9 +24,11 @@ namespace Rendario.Common.Quantities
         public ElectronVolt() : this(Double.NaN) { }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="ElectronVolt"/> class with no value.
+        /// Initializes a new instance of the <see cref="ElectronVolt"/> class with no value. It is private,
+        /// not internal, so that new ElectronVolt(2) elsewhere in the assembly means a value; the cache
+        /// still reaches it non-publicly.
         /// </summary>
-        internal ElectronVolt(int exponent) : this(Double.NaN, exponent) { }
+        private ElectronVolt(int exponent) : this(Double.NaN, exponent) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="ElectronVolt"/> class.

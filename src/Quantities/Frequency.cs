@@ -25,9 +25,11 @@ namespace Rendario.Common.Quantities
         public Frequency() : this(Double.NaN) { }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="Frequency"/> class with no value.
+        /// Initializes a new instance of the <see cref="Frequency"/> class with no value. It is private,
+        /// not internal, so that new Frequency(2) elsewhere in the assembly means a value; the cache
+        /// still reaches it non-publicly.
         /// </summary>
-        internal Frequency(int exponent) : this(Double.NaN, exponent) { }
+        private Frequency(int exponent) : this(Double.NaN, exponent) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Frequency"/> class.

@@ -121,6 +121,14 @@ namespace Rendario.Common.Quantities
         }
 
         /// <summary>
+        /// Multiplies the length by another quantity, e.g. a Length by a Time.
+        /// </summary>
+        public static Quantity operator *(Length left, Quantity right)
+        {
+            return Quantity.Multiply(left, right);
+        }
+
+        /// <summary>
         /// Multiplies a quantity by a length, e.g. an Area by a Length, giving a Volume.
         /// </summary>
         public static Quantity operator *(Quantity left, Length right)
@@ -142,6 +150,14 @@ namespace Rendario.Common.Quantities
         public static double operator /(Length left, Length right)
         {
             return left.Value / right.Value;
+        }
+
+        /// <summary>
+        /// Divides the length by another quantity, e.g. a Length by a Time, giving a Velocity.
+        /// </summary>
+        public static Quantity operator /(Length left, Quantity right)
+        {
+            return Quantity.Divide(left, right);
         }
 
         #endregion

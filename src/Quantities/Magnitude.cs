@@ -24,9 +24,11 @@ namespace Rendario.Common.Quantities
         public Magnitude() : this(Double.NaN) { }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="Magnitude"/> class with no value.
+        /// Initializes a new instance of the <see cref="Magnitude"/> class with no value. It is private,
+        /// not internal, so that new Magnitude(2) elsewhere in the assembly means a value; the cache
+        /// still reaches it non-publicly.
         /// </summary>
-        internal Magnitude(int exponent) : this(Double.NaN, exponent) { }
+        private Magnitude(int exponent) : this(Double.NaN, exponent) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Magnitude"/> class.

@@ -25,9 +25,11 @@ namespace Rendario.Common.Quantities
         public Mass() : this(Double.NaN) { }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="Mass"/> class with no value.
+        /// Initializes a new instance of the <see cref="Mass"/> class with no value. It is private,
+        /// not internal, so that new Mass(2) elsewhere in the assembly means a value; the cache
+        /// still reaches it non-publicly.
         /// </summary>
-        internal Mass(int exponent) : this(Double.NaN, exponent) { }
+        private Mass(int exponent) : this(Double.NaN, exponent) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Mass"/> class.

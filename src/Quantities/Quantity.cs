@@ -147,6 +147,23 @@ namespace Rendario.Common.Quantities
         }
 
         /// <summary>
+        /// Multiplies two quantities; see <see cref="Multiply"/>. Without it the implicit conversion
+        /// to double would multiply by the bare value.
+        /// </summary>
+        public static Quantity operator *(Quantity left, Quantity right)
+        {
+            return Multiply(left, right);
+        }
+
+        /// <summary>
+        /// Divides two quantities; see <see cref="Divide"/>.
+        /// </summary>
+        public static Quantity operator /(Quantity left, Quantity right)
+        {
+            return Divide(left, right);
+        }
+
+        /// <summary>
         /// Multiplies the quantity by a number.
         /// </summary>
         public static Quantity operator *(Quantity quantity, double value)

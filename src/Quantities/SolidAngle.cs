@@ -24,9 +24,11 @@ namespace Rendario.Common.Quantities
         public SolidAngle() : this(Double.NaN) { }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="SolidAngle"/> class with no value.
+        /// Initializes a new instance of the <see cref="SolidAngle"/> class with no value. It is private,
+        /// not internal, so that new SolidAngle(2) elsewhere in the assembly means a value; the cache
+        /// still reaches it non-publicly.
         /// </summary>
-        internal SolidAngle(int exponent) : this(Double.NaN, exponent) { }
+        private SolidAngle(int exponent) : this(Double.NaN, exponent) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="SolidAngle"/> class.

@@ -25,9 +25,11 @@ namespace Rendario.Common.Quantities
         public SurfaceTension() : this(Double.NaN) { }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="SurfaceTension"/> class with no value.
+        /// Initializes a new instance of the <see cref="SurfaceTension"/> class with no value. It is private,
+        /// not internal, so that new SurfaceTension(2) elsewhere in the assembly means a value; the cache
+        /// still reaches it non-publicly.
         /// </summary>
-        internal SurfaceTension(int exponent) : this(Double.NaN, exponent) { }
+        private SurfaceTension(int exponent) : this(Double.NaN, exponent) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="SurfaceTension"/> class.

@@ -25,9 +25,11 @@ namespace Rendario.Common.Quantities
         public Temperature() : this(Double.NaN) { }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="Temperature"/> class with no value.
+        /// Initializes a new instance of the <see cref="Temperature"/> class with no value. It is private,
+        /// not internal, so that new Temperature(2) elsewhere in the assembly means a value; the cache
+        /// still reaches it non-publicly.
         /// </summary>
-        internal Temperature(int exponent) : this(Double.NaN, exponent) { }
+        private Temperature(int exponent) : this(Double.NaN, exponent) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Temperature"/> class.

@@ -25,9 +25,11 @@ namespace Rendario.Common.Quantities
         public Velocity() : this(Double.NaN) { }
 
         /// <summary>
-        /// Initializes a new instance of the <see cref="Velocity"/> class with no value.
+        /// Initializes a new instance of the <see cref="Velocity"/> class with no value. It is private,
+        /// not internal, so that new Velocity(2) elsewhere in the assembly means a value; the cache
+        /// still reaches it non-publicly.
         /// </summary>
-        internal Velocity(int exponent) : this(Double.NaN, exponent) { }
+        private Velocity(int exponent) : this(Double.NaN, exponent) { }
 
         /// <summary>
         /// Initializes a new instance of the <see cref="Velocity"/> class.
