@@ -53,6 +53,38 @@ namespace Rendario.Common.Tests
     }
 
     /// <summary>
+    /// XML of quantities.
+    /// </summary>
+    public class QuantityXmlTests
+    {
+        internal static T RoundTrip<T>(Quantity source, T target)
+            where T : Quantity
+        {
+            var text = new StringWriter();
+            using (var writer = XmlWriter.Create(text))
+            {
+                writer.WriteStartElement("Q");
+                source.WriteXml(writer);
+                writer.WriteEndElement();
+            }
+
+            var reader = XmlReader.Create(new StringReader(text.ToString()));
+            reader.MoveToContent();
+            target.ReadXml(reader);
+            return target;
+        }
+
+        [Fact]
+        public void PlainQuantityXmlCarriesItsUnit()
+        {
+            var read = RoundTrip(new Quantity(3, Unit.Torr), new Quantity());
+            Assert.Equal(Unit.Torr, read.Unit);
+            Assert.Equal(3, read.Value);
+            Assert.Equal(Unit.Meter, RoundTrip(new Length(2.0), new Length()).Unit);
+        }
+    }
+
+    /// <summary>
     /// J6: quantity arithmetic and dimensions.
     /// </summary>
     public class QuantityAlgebraTests
@@ -279,20 +311,7 @@ namespace Rendario.Common.Tests
         [Fact]
         public void AngleXmlRoundTrip()
         {
-            var text = new StringWriter();
-            using (var writer = XmlWriter.Create(text))
-            {
-                writer.WriteStartElement("Angle");
-                new Angle(0.25).WriteXml(writer);
-                writer.WriteEndElement();
-            }
-
-            var angle = new Angle();
-            var reader = XmlReader.Create(new StringReader(text.ToString()));
-            reader.MoveToContent();
-            reader.ReadStartElement();
-            angle.ReadXml(reader);
-            Assert.Equal(0.25, angle.Value);
+            Assert.Equal(0.25, QuantityXmlTests.RoundTrip(new Angle(0.25), new Angle()).Value);
         }
     }
 
@@ -319,20 +338,7 @@ namespace Rendario.Common.Tests
         [Fact]
         public void PercentXmlRoundTrip()
         {
-            var text = new StringWriter();
-            using (var writer = XmlWriter.Create(text))
-            {
-                writer.WriteStartElement("Percent");
-                new Percent(0.4, PercentType.ZeroToOne).WriteXml(writer);
-                writer.WriteEndElement();
-            }
-
-            var percent = new Percent();
-            var reader = XmlReader.Create(new StringReader(text.ToString()));
-            reader.MoveToContent();
-            reader.ReadStartElement();
-            percent.ReadXml(reader);
-            Assert.Equal(0.4, percent.Value);
+            Assert.Equal(0.4, QuantityXmlTests.RoundTrip(new Percent(0.4, PercentType.ZeroToOne), new Percent()).Value);
         }
     }
 }
