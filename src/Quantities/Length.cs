@@ -1,6 +1,5 @@
 using System;
 using System.ComponentModel;
-using System.Globalization;
 using System.Runtime.Serialization;
 
 using Rendario.Common.Types;

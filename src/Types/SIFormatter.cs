@@ -215,7 +215,7 @@ namespace Rendario.Common.Types
                 default:
                     break;
             }
-            // Reached for any SIFormat value other than Standard and Scientific.
+            // Reached for any SIFormat value other than SI and Scientific.
             throw new ArgumentOutOfRangeException("SIFormat" + siFormat + " is not supported");
         }
 
