@@ -187,8 +187,10 @@ namespace Rendario.Common.Types
 				intCompareToValue = Int64.MinValue - intCompareToValue;
 			}
 
-			// Now we can compare without introducing rounding error.
-			difference = Math.Abs(intValue - intCompareToValue);
+			// Now we can compare without introducing rounding error. Across zero the distance can
+			// pass Int64.MaxValue, so it is taken as unsigned and capped there.
+			ulong distance = (ulong)(Math.Max(intValue, intCompareToValue) - Math.Min(intValue, intCompareToValue));
+			difference = (long)Math.Min(distance, (ulong)Int64.MaxValue);
 			// Two adjacent positive doubles differ by 1 here, so tolerance 5 accepts values up to
 			// five steps apart.
 			if (difference <= tolerance)
@@ -289,8 +291,9 @@ namespace Rendario.Common.Types
 				intCompareToValue = Int32.MinValue - intCompareToValue;
 			}
 
-			// Now we can compare without introducing rounding error.
-			difference = Math.Abs(intValue - intCompareToValue);
+			// Now we can compare without introducing rounding error; the distance is taken as a
+			// long and capped at Int32.MaxValue.
+			difference = (int)Math.Min(Math.Abs((long)intValue - intCompareToValue), Int32.MaxValue);
 			if (difference <= tolerance)
 			{
 				// These numbers are nearly the same.

@@ -124,6 +124,7 @@ namespace Rendario.Common.Tests
         public void MultipliesAndInvertsUnits()
         {
             Assert.Equal("m", UnitProcessing.Multiply(Unit.MeterPerSecond, Unit.Second).Symbol);
+            Assert.Equal("m", UnitProcessing.Multiply(Unit.Second, Unit.MeterPerSecond).Symbol);
             Assert.Equal(new Unit("s/m", -1), UnitProcessing.Invert(Unit.MeterPerSecond));
         }
 
@@ -201,6 +202,9 @@ namespace Rendario.Common.Tests
             // A negative double is far from any positive one.
             Assert.Equal(-1, (-1.0).CompareTo(3.9999990463256836, 5u, out difference));
             Assert.Equal(1, 3.9999990463256836.CompareTo(-1.0, 5u));
+            // Here the distance passes the range of a long and is capped.
+            Assert.Equal(-1, (-1.0).CompareTo(4.0, 5u, out difference));
+            Assert.Equal(long.MaxValue, difference);
             Assert.Equal(0, (-0.0).CompareTo(0.0, 0u));
             Assert.Equal(-1, 1.0.CompareTo(1.04, 0.01));
             Assert.Equal(1, 1.04.CompareTo(1.0, 0.01));
@@ -224,6 +228,8 @@ namespace Rendario.Common.Tests
             Assert.Equal(0, 1.0f.Compare(next, 1, out difference));
             Assert.Equal(1, difference);
             Assert.Equal(-1, (-1.0f).Compare(1.0f, 5));
+            Assert.Equal(-1, (-1.0f).Compare(4.0f, 5, out difference));
+            Assert.Equal(int.MaxValue, difference);
             // Widened to double, one float step is many double steps.
             Assert.Equal(-1, 1.0f.Compare(next));
         }

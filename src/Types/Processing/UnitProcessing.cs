@@ -99,7 +99,7 @@ namespace Rendario.Common.Types.Processing
             AppendSymbols(symbolsFromUnitBNumerator, symbolsFromUnitANumerator);
             // Both denominators are merged into one list, which is then inverted and added to the
             // numerator. Example: m/s times s gives m·s·s¯¹, which reduces to m.
-            AppendSymbols(symbolsFromUnitADenominator, symbolsFromUnitBDenominator);
+            symbolsFromUnitADenominator = AppendSymbols(symbolsFromUnitADenominator, symbolsFromUnitBDenominator);
             AppendSymbols(symbolsFromUnitBNumerator, InvertSymbols(symbolsFromUnitADenominator));
 
             // The result always has an empty numerator-over-denominator form; negative exponents
@@ -114,7 +114,7 @@ namespace Rendario.Common.Types.Processing
             {
                 symbolsA.AddRange(symbolsB);
             }
-            return symbolsA;
+            return symbolsA ?? symbolsB;
         }
 
         private static List<string> InvertSymbols(List<string> symbols)
