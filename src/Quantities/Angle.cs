@@ -1259,6 +1259,10 @@ namespace Rendario.Common.Quantities
             // constructor.
             if (reader == null) { return; }
 
+            // An empty element, as WriteXml gives for an unset value, is read past and leaves the
+            // value as it is.
+            if (reader.IsEmptyElement) { reader.Read(); return; }
+
             string quantityString = reader.ReadString();
             // The end tag must be consumed even when the content is empty, so the reader is left
             // past this element before any early return.

@@ -36,6 +36,14 @@ namespace Rendario.Common.Quantities
         }
 
         /// <summary>
+        /// The ToString overloads inherited from Quantity end here; they write the percentage too.
+        /// </summary>
+        protected override string ToString(double valueToFormat, Unit formatUnit, string format, IFormatProvider formatProvider, SIPrefix? prefix = null)
+        {
+            return base.ToString(valueToFormat * 100, formatUnit, format, formatProvider, prefix);
+        }
+
+        /// <summary>
         /// Defaults to NaN, so an unset Percent is skipped by ShouldSerialize and writes no XML
         /// content.
         /// </summary>

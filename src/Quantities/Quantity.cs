@@ -310,10 +310,15 @@ namespace Rendario.Common.Quantities
         {
             double value;
             qty = null;
-            if (!SIFormatter.TryParse(quantity, unit, out value))
+            // Masses are written in grams (see ToString), so kilogram text is read in grams too.
+            Unit parseUnit = unit;
+            double kilogramFactor = SIFormatter.CorrectForKilogram(ref parseUnit);
+            if (!SIFormatter.TryParse(quantity, parseUnit, out value))
             {
                 return false;
             }
+
+            value /= kilogramFactor;
 
             // A degree parse keeps the number in degrees; Angle.TryParse converts it to radians.
             qty = unit == Unit.DegreeAngle ? new Quantity(value, unit) : QuantityDimensionCache.QuantityFrom(unit, value);
@@ -371,7 +376,8 @@ namespace Rendario.Common.Quantities
             SIPrefix usedPrefix = prefix ?? SIFormatter.FindSIPrefix(formatUnit, valueToFormat, SIPrefix.Femto, SIPrefix.Peta);
             double number = ConvertHelper.ConvertToSiPrefix(valueToFormat, usedPrefix, formatUnit.PrefixExponent);
 
-            return (number.ToString(format, formatProvider) + " " + SIFormatter.SymbolFromPrefix(usedPrefix) + formatUnit.Symbol).TrimEnd();
+            // Without a provider the number is written culture-independently, so it parses back.
+            return (number.ToString(format, formatProvider ?? NumberFormatInfo.InvariantInfo) + " " + SIFormatter.SymbolFromPrefix(usedPrefix) + formatUnit.Symbol).TrimEnd();
         }
 
         #endregion
@@ -398,7 +404,7 @@ namespace Rendario.Common.Quantities
         {
             info.AddValue("Value", this.Value);
             info.AddValue("Exponent", this.Exponent);
-            info.AddValue("Unit", this.unit);
+            info.AddValue("Unit", this.Unit);
         }
 
         #endregion
@@ -420,6 +426,9 @@ namespace Rendario.Common.Quantities
             {
                 this.unit = new Unit(symbol);
             }
+
+            // An empty element, as written for an unset value, is read past and changes nothing.
+            if (reader.IsEmptyElement) { reader.Read(); return; }
 
             string quantityString = reader.ReadString();
             reader.ReadEndElement();

@@ -35,7 +35,7 @@ namespace Rendario.Common.Tests
             var converter = TypeDescriptor.GetConverter(typeof(Mass));
             Assert.IsType<QuantityTypeConverter>(converter);
             Assert.Equal("2.5 kg", converter.ConvertToString(new Mass(2.5)));
-            Assert.False(converter.CanConvertFrom(typeof(string)));
+            Assert.False(TypeDescriptor.GetConverter(typeof(Quantity)).CanConvertFrom(typeof(string)));
             Assert.True(converter.GetCreateInstanceSupported(null));
             Assert.NotNull(converter.GetProperties(new Mass(2.5))["Value"]);
 

@@ -119,6 +119,8 @@ namespace Rendario.Common.Tests
 
             var size = Xml.RoundTrip(new Size<Angle>(new Angle(0.5), new Angle(1.0)), out xml);
             Assert.Equal(new Size<Angle>(new Angle(0.5), new Angle(1.0)), size);
+            var times = new Size<Time>(new Time(0.25), new Time(2));
+            Assert.Equal(times, Xml.RoundTrip(times, out xml));
 
             // Nothing is written for a rectangle with an unset field.
             Xml.RoundTrip(new Rectangle<Length>(L(1), L(1), L(1), new Length()), out xml);

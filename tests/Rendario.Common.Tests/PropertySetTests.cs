@@ -71,6 +71,8 @@ namespace Rendario.Common.Tests
             location.SetDynamicProperty("Tilt", new Angle(0.5));
             location.SetDynamicProperty("Field", new Size2DLength(2, 3, SIPrefix.Micro));
             location.SetDynamicProperty("Note", "<b>bold</b>");
+            location.SetDynamicProperty("Dwell", new Time(0.25));
+            location.SetDynamicProperty("Load", new Mass(0.0015));
 
             var read = Read<StageLocation>(Write(location));
 
@@ -82,7 +84,9 @@ namespace Rendario.Common.Tests
             Assert.Equal(new Angle(0.5), read.GetDynamicProperty<Angle>("Tilt"));
             Assert.Equal(new Size2DLength(2, 3, SIPrefix.Micro), read.GetDynamicProperty<Size2DLength>("Field"));
             Assert.Equal("<b>bold</b>", read.GetDynamicProperty<string>("Note"));
-            Assert.Equal(8, read.GetDynamicPropertyDictionary().Count);
+            Assert.Equal(new Time(0.25), read.GetDynamicProperty<Time>("Dwell"));
+            Assert.Equal(new Mass(0.0015), read.GetDynamicProperty<Mass>("Load"));
+            Assert.Equal(10, read.GetDynamicPropertyDictionary().Count);
         }
 
         [Fact]

@@ -30,6 +30,19 @@ namespace Rendario.Common.Tests
             Assert.Equal("1500 μm", quantity.ToString(null, SIPrefix.Micro));
             Assert.Equal("1.50 mm", quantity.ToString("F2", CultureInfo.InvariantCulture));
             Assert.Equal(1.5, quantity.GetValue(SIPrefix.Milli), 12);
+
+            // The text is the same under a culture with a decimal comma, so it reads back.
+            var culture = CultureInfo.CurrentCulture;
+            try
+            {
+                CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+                Assert.True(Quantity.TryParse(quantity.ToString(), Unit.Meter, out quantity));
+                Assert.Equal(0.0015, quantity.Value, 15);
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         [Fact]
@@ -253,6 +266,7 @@ namespace Rendario.Common.Tests
             Assert.Equal(Unit.Torr, plain.Unit);
             Assert.Equal(2, plain.Exponent);
             Assert.Equal(-1, RoundTrip(new Time(4).Invert()).Exponent);
+            Assert.Equal("6 m·s", RoundTrip(new Length(2) * new Time(3)).ToString());
         }
     }
 
@@ -312,6 +326,9 @@ namespace Rendario.Common.Tests
         public void AngleXmlRoundTrip()
         {
             Assert.Equal(0.25, QuantityXmlTests.RoundTrip(new Angle(0.25), new Angle()).Value);
+            // An unset value is written as an empty element, which leaves the value as it is.
+            Assert.Equal(1, QuantityXmlTests.RoundTrip(new Angle(), new Angle(1.0)).Value);
+            Assert.Equal(2, QuantityXmlTests.RoundTrip(new Length(), new Length(2.0)).Value);
         }
     }
 
@@ -327,6 +344,8 @@ namespace Rendario.Common.Tests
             Assert.Equal(0.25, percent.GetValue(PercentType.ZeroToOne), 12);
             Assert.Equal(25, percent.GetValue(PercentType.ZeroToHundred), 9);
             Assert.Equal("25 %", percent.ToString(CultureInfo.InvariantCulture));
+            Assert.Equal("25.0 %", percent.ToString("F1"));
+            Assert.Equal("25 %", percent.ToString(null, CultureInfo.InvariantCulture));
             Assert.Equal(0.3, (percent + 0.05).Value, 12);
             Assert.Equal(0.5, (percent * 2).Value, 12);
             Assert.Equal(0.75, (1 - percent).Value, 12);
