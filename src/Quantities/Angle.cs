@@ -439,7 +439,6 @@ namespace Rendario.Common.Quantities
         {
             Angle instance = value;
             double val = instance.Value + 1;
-            instance.Value = val;
 
             return new Angle(val);
         }
@@ -491,7 +490,6 @@ namespace Rendario.Common.Quantities
         {
             Angle instance = value;
             double val = instance.Value - 1;
-            instance.Value = val;
 
             return new Angle(val);
         }

@@ -60,8 +60,8 @@ namespace Rendario.Common.Quantities
         {
             long difference;
             // This is the inverse of ConvertToMainUnit. Values that
-            // RangeComparerExtensions.CompareTo reports as equal to 0 at precision 3 are returned
-            // as they are. Other values are divided by 10^(prefix·exponent), so with a prefix
+            // RangeComparerExtensions.CompareTo reports as within 3 ULPs of 0 are returned as they
+            // are. Other values are divided by 10^(prefix·exponent), so with a prefix
             // value of 3 and exponent 2, 5·10⁶ becomes 5.
             return RangeComparerExtensions.CompareTo(value, 0d, 3, out difference) != 0 ? value / Math.Pow(10, (int)prefix * exponent) : value;
         }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;
 using System.ComponentModel;
 using System.Runtime.Serialization;
+using System.Text.RegularExpressions;
 using Rendario.Common.Types;
 
 namespace Rendario.Common.Quantities
@@ -199,13 +200,14 @@ namespace Rendario.Common.Quantities
                 if (string.IsNullOrEmpty(unitString))
                 {
                     // The first piece takes its own exponent when that exceeds 1. Otherwise it
-                    // takes the absolute exponent of the component.
+                    // takes the absolute exponent of the component. A piece with a negative power,
+                    // such as "m¯¹", is kept as it is written, here and below.
                     prefixExponent = (iExp > 1) ? iExp : Math.Abs(exponent);
-                    unitString = symbol + StringHelper.GetExponentString(prefixExponent);
+                    unitString = iExp < 0 ? s : symbol + StringHelper.GetExponentString(prefixExponent);
                 }
                 else
                 {
-                    if (!unitString.Contains(symbol))
+                    if (iExp < 0 || !unitString.Split('·').Select(StringHelper.GetSymbolFromString).Contains(symbol))
                     {
                         unitString += "·" + s;
                         if (Math.Abs(exponent) > 1)
@@ -236,7 +238,7 @@ namespace Rendario.Common.Quantities
         }
 
         /// <summary>
-        /// Reads the exponent written right after the first occurrence of symbol, adds
+        /// Reads the exponent written right after the first piece of symbol, adds
         /// exponentToAdd, and writes the sum back in its place. A symbol at the end of the string
         /// counts as power 1. Superscripts ¹ ² ³ are read directly. Any other character is taken as
         /// a marker followed by decimal digits up to the end of the string, and all of it is
@@ -244,7 +246,8 @@ namespace Rendario.Common.Quantities
         /// </summary>
         public string AddExponent(string addTo, string symbol, int exponentToAdd)
         {
-            var indexOfSymbol = addTo.IndexOf(symbol) + symbol.Length;
+            // The symbol is matched as a whole piece, so "m" is not found inside "mol".
+            var indexOfSymbol = Regex.Match(addTo, "(?<![^·])" + Regex.Escape(symbol) + "(?![^·¯¹²³^])").Index + symbol.Length;
             int existingExp = 1;
             int mult = 1;
 
@@ -257,7 +260,9 @@ namespace Rendario.Common.Quantities
                         existingExp = 1;
                         break;
                     case "·":
+                        // The separator to the next piece stays.
                         existingExp = 1;
+                        mult = 0;
                         break;
                     case "²":
                         existingExp = 2;
@@ -290,6 +295,8 @@ namespace Rendario.Common.Quantities
             var symbolsNum = unitNumerator.Split('·');
             foreach (string s in symbolsNum)
             {
+                // Once every denominator piece has cancelled, there is nothing left to compare.
+                if (string.IsNullOrEmpty(unitDenominator)) break;
                 string symbol = StringHelper.GetSymbolFromString(s);
                 int expNum = StringHelper.GetExponentFromString(s);
 
@@ -309,24 +316,24 @@ namespace Rendario.Common.Quantities
                             // Adding difference - expNum leaves expNum - expDenom as the numerator
                             // power. For "m³"/"m", 3 + (2 - 3) gives 2.
                             unitNumerator = AddExponent(unitNumerator, symbol, difference - expNum);
-                            var iPos = unitDenominator.LastIndexOf(d);
+                            var iPos = ("·" + unitDenominator + "·").LastIndexOf("·" + d + "·");
                             unitDenominator = unitDenominator.Remove(iPos, d.Length);
                             if (!string.IsNullOrEmpty(unitDenominator))
                             {
-                                // The separator in front of the removed piece is dropped as well,
-                                // so no dangling '·' remains.
-                                if (unitDenominator.Substring(--iPos, 1) == "·")
+                                // The separator in front of the removed piece, or after it when
+                                // it was the first, is dropped as well, so no dangling '·' remains.
+                                if (unitDenominator.Substring(iPos = Math.Max(iPos - 1, 0), 1) == "·")
                                     unitDenominator = unitDenominator.Remove(iPos, 1);
                             }
                         }
                         if (difference < 0)
                         {
                             unitDenominator = AddExponent(unitDenominator, symbolD, difference - expDenom);
-                            var iPos = unitNumerator.LastIndexOf(s);
+                            var iPos = ("·" + unitNumerator + "·").LastIndexOf("·" + s + "·");
                             unitNumerator = unitNumerator.Remove(iPos, s.Length);
                             if (!string.IsNullOrEmpty(unitNumerator))
                             {
-                                if (unitNumerator.Substring(--iPos, 1) == "·")
+                                if (unitNumerator.Substring(iPos = Math.Max(iPos - 1, 0), 1) == "·")
                                     unitNumerator = unitNumerator.Remove(iPos, 1);
                             }
                         }
@@ -334,18 +341,18 @@ namespace Rendario.Common.Quantities
                         {
                             // Equal powers cancel completely. For example, "kg·m"/"m" leaves "kg"
                             // with an empty denominator.
-                            var iPos = unitNumerator.LastIndexOf(s);
+                            var iPos = ("·" + unitNumerator + "·").LastIndexOf("·" + s + "·");
                             unitNumerator = unitNumerator.Remove(iPos, s.Length);
                             if (!string.IsNullOrEmpty(unitNumerator))
                             {
-                                if (unitNumerator.Substring(--iPos, 1) == "·")
+                                if (unitNumerator.Substring(iPos = Math.Max(iPos - 1, 0), 1) == "·")
                                     unitNumerator = unitNumerator.Remove(iPos, 1);
                             }
-                            iPos = unitDenominator.LastIndexOf(d);
+                            iPos = ("·" + unitDenominator + "·").LastIndexOf("·" + d + "·");
                             unitDenominator = unitDenominator.Remove(iPos, d.Length);
                             if (!string.IsNullOrEmpty(unitDenominator))
                             {
-                                if (unitDenominator.Substring(--iPos, 1) == "·")
+                                if (unitDenominator.Substring(iPos = Math.Max(iPos - 1, 0), 1) == "·")
                                     unitDenominator = unitDenominator.Remove(iPos, 1);
                             }
                         }

@@ -136,9 +136,9 @@ namespace Rendario.Common.Quantities
 
         public static Percent operator ++(Percent value)
         {
-            // Adds 1 to the fraction, which is 100 percentage points, not one.
-            ++value.Value;
-            return new Percent(value.Value);
+            // Adds 1 to the fraction, which is 100 percentage points, not one. The operand is
+            // left unchanged.
+            return new Percent(value.Value + 1);
         }
 
         #endregion Add
@@ -203,8 +203,7 @@ namespace Rendario.Common.Quantities
 
         public static Percent operator --(Percent value)
         {
-            --value.Value;
-            return new Percent(value.Value);
+            return new Percent(value.Value - 1);
         }
 
         #endregion Minus
@@ -312,8 +311,8 @@ namespace Rendario.Common.Quantities
         }
 
         /// <summary>
-        /// A null reader or empty content returns early, leaving Value unchanged and the end
-        /// element unread.
+        /// A null reader or empty content leaves Value unchanged; the element is read past either
+        /// way.
         /// </summary>
         public override void ReadXml(System.Xml.XmlReader reader)
         {
@@ -322,7 +321,14 @@ namespace Rendario.Common.Quantities
                 return;
             }
 
+            if (reader.IsEmptyElement)
+            {
+                reader.Read();
+                return;
+            }
+
             var str = reader.ReadString();
+            reader.ReadEndElement();
             if (string.IsNullOrEmpty(str))
             {
                 return;
@@ -331,7 +337,6 @@ namespace Rendario.Common.Quantities
             // Invariant culture matches the culture-independent text XmlWriter.WriteValue
             // produces.
             this.Value = double.Parse(str, CultureInfo.InvariantCulture);
-            reader.ReadEndElement();
         }
 
         public override void WriteXml(System.Xml.XmlWriter writer)

@@ -27,10 +27,10 @@ namespace Rendario.Common.Quantities
 
         private void binding_Parse(object sender, ConvertEventArgs e)
         {
-            // e.DesiredType needs a public constructor taking (double, SIPrefix); the typed number
-            // is read as being in desiredPrefix.
+            // e.DesiredType needs a public constructor taking (double, SIPrefix); the typed number,
+            // a double or the text of a text box, is read as being in desiredPrefix.
             var newQuantity =
-                (Quantity)Activator.CreateInstance(e.DesiredType, new object[] { (double)e.Value, this.desiredPrefix });
+                (Quantity)Activator.CreateInstance(e.DesiredType, new object[] { Convert.ToDouble(e.Value), this.desiredPrefix });
             e.Value = newQuantity;
         }
 

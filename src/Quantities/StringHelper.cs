@@ -79,12 +79,13 @@ namespace Rendario.Common.Quantities
                     break;
                 default:
                     // TryParse leaves exp at 0 when the last character isn't a digit, so "kg"
-                    // yields 0 while "m²" yields 2.
-                    int.TryParse(symbol.ToCharArray().Last().ToString(), out exp);
+                    // yields 0 while "m²" yields 2. A "^n" suffix is read whole, sign included.
+                    int.TryParse(symbol.Contains('^') ? symbol.Substring(symbol.LastIndexOf('^') + 1) : symbol.ToCharArray().Last().ToString(), out exp);
                     break;
             }
 
-            return exp;
+            // "m¯²" is -2.
+            return symbol.Contains(SuperscriptMinus) ? -exp : exp;
         }
 
         public static string GetSymbolFromString(string symbol)
@@ -101,13 +102,14 @@ namespace Rendario.Common.Quantities
                 case SuperscriptOne:
                 case SuperscriptTwo:
                 case SuperscriptThree:
-                    result = symbol.Substring(0, symbol.Length - 1);
+                    // "m¯²" drops its minus sign too.
+                    result = symbol.Substring(0, symbol.Length - 1).TrimEnd(SuperscriptMinus[0]);
                     break;
                 default:
 
-                    // Assumes a two-character "^n" suffix, e.g. "m^4" becomes "m"; superscripts
-                    // drop one character, "m²" becomes "m".
-                    result = symbol.Substring(0, symbol.Length - 2);
+                    // A "^n" suffix is dropped whole, e.g. "m^4" and "m^-4" become "m";
+                    // superscripts drop one character, "m²" becomes "m".
+                    result = symbol.Contains('^') ? symbol.Substring(0, symbol.LastIndexOf('^')) : symbol.Substring(0, symbol.Length - 2);
                     break;
             }
 

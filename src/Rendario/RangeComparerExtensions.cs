@@ -84,11 +84,10 @@ namespace Rendario
         /// <returns></returns>
         public static int Compare(this float value, float compareToValue)
         {
-            long difference;
-            // The float is widened to double before comparing, so the fixed tolerance of 5 ULPs is
-            // counted in double steps, which are far finer than float steps; floats that differ by
-            // one float ULP will generally not compare equal here.
-            return RangeComparer.Compare((double)value, (double)compareToValue, 5u, out difference);
+            int difference;
+            // The fixed tolerance of 5 ULPs is counted in float steps, so floats that differ by one
+            // float ULP compare equal.
+            return RangeComparer.Compare(value, compareToValue, 5, out difference);
         }
 
         /// <summary>

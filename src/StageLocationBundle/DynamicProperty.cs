@@ -4,6 +4,7 @@ namespace Rendario.Common.StageLocationBundle
     using System.ComponentModel;
     using System.Globalization;
     using System.Linq;
+    using System.Net;
     using System.Xml;
     using System.Xml.Schema;
     using System.Xml.Serialization;
@@ -101,8 +102,14 @@ namespace Rendario.Common.StageLocationBundle
                 {
                     // The inner XML is kept as raw text, and its type is only decided later when a
                     // caller asks for the property with a target type; the same text is kept as
-                    // the serialized form for that later conversion.
+                    // the serialized form for that later conversion. Plain text, with no markup,
+                    // is kept as the text it stands for, so "a &amp; b" reads as "a & b".
                     this.PropertyValue = reader.ReadInnerXml();
+                    if (!((string)this.PropertyValue).Contains("<"))
+                    {
+                        this.PropertyValue = WebUtility.HtmlDecode((string)this.PropertyValue);
+                    }
+
                     this.SerializedPropertyValue = (string)this.PropertyValue;
                 }
 

@@ -68,6 +68,8 @@ namespace Rendario.Common.StageLocationBundle
                 var message = string.Format("A property has already existed with the same name: \"{0}\".", propertyName);
                 throw new DuplicateKeyException(propertyName, message);
             }
+            // The text read from a file for this name no longer stands for the value.
+            this.DynamicPropertyTable.RemoveProperty(propertyName);
             this.DynamicPropertyTable.SetProperty(propertyName, propertyValue);
         }
 
@@ -88,10 +90,9 @@ namespace Rendario.Common.StageLocationBundle
                     serializedPropertyValue = null;
                 }
 
-                // An exact type match returns the stored object with no conversion, so a subclass
-                // instance requested by its base type does not match and goes on to the conversion
-                // paths.
-                if (result.GetType() == propertyType)
+                // A null, or an object of the requested type, a subclass or an implementation of
+                // it, is returned with no conversion.
+                if (result == null || propertyType.IsInstanceOfType(result))
                 {
                     return result;
                 }
@@ -116,8 +117,6 @@ namespace Rendario.Common.StageLocationBundle
                         return newValue;
                     }
 
-                    // A null stored value would fail at result.GetType above with a
-                    // NullReferenceException before reaching here.
                     throw new ArgumentException(string.Format("Cannot convert \"{0}\" into type \"{1}\".", result, propertyType));
                 }
 

@@ -43,11 +43,17 @@ namespace Rendario.Common.Types
             double result = scaleFactor * Math.Round(d / scaleFactor, (int)digits, MidpointRounding.AwayFromZero);
 
             // The second round clears multiplication error. It rounds to a whole number when every
-            // kept digit is integral, otherwise to digits - integralDigits places, capped at 14.
-            // For 0.012345 with 3 digits that is 4 places, giving 0.0123.
+            // kept digit is integral, otherwise to digits - integralDigits places. For 0.012345
+            // with 3 digits that is 4 places, giving 0.0123. Beyond 14 places it would cut
+            // significant digits, so a smaller value is returned as scaled.
             if ((int)integralDigits >= digits)
             {
                 return Math.Round(result, 0, MidpointRounding.AwayFromZero);
+            }
+
+            if ((int)digits - (int)integralDigits > 14)
+            {
+                return result;
             }
 
             // Apparently this is the maximum size we can support... go figure
@@ -86,18 +92,22 @@ namespace Rendario.Common.Types
             double integralDigits = (Math.Floor(Math.Log10(Math.Abs(d))) + 1 - digits),
                     exponential = Math.Pow(10, integralDigits);
 
-            // Decimal arithmetic avoids binary error while truncating. new decimal(d) throws
-            // OverflowException beyond decimal's range, about 7.9e28. Truncation is toward zero:
-            // 1239 with 2 digits gives 1200, and -1239 gives -1200.
-            var decimalValue = new decimal(exponential);
-            d = Convert.ToDouble(decimalValue * Math.Truncate(new decimal(d) / decimalValue));
+            // Decimal arithmetic avoids binary error while truncating; the kept digits are
+            // truncated as a decimal, so values of any size stay within decimal's range.
+            // Truncation is toward zero: 1239 with 2 digits gives 1200, and -1239 gives -1200.
+            d = exponential * Convert.ToDouble(Math.Truncate(new decimal(d / exponential)));
 
             // Here integralDigits already has digits subtracted, so it is the power of ten of the
             // last kept digit. For 0.012345 with 3 digits it is -4, giving 0.0123 rounded to 7
-            // places.
+            // places. Beyond 15 places the rounding would cut the kept digits.
             if ((int)integralDigits >= digits)
             {
                 return Math.Round(d, 0, MidpointRounding.AwayFromZero);
+            }
+
+            if ((int)integralDigits < -15)
+            {
+                return d;
             }
 
             int decimalPlaces = ((int)digits - (int)integralDigits > 15) ? 15 : ((int)digits - (int)integralDigits);

@@ -231,7 +231,7 @@ namespace Rendario.Common.Types
 		/// </returns>
 		public static int Compare(float value, float compareToValue)
 		{
-			long difference;
+			int difference;
 			return Compare(value, compareToValue, RangeComparer.DefaultTolerance, out difference);
 		}
 

@@ -22,8 +22,8 @@ namespace Rendario.Common.Types
             );
 
 		/// <summary>
-		/// Math.Round accepts at most 15 decimal places, so this caps both the parse rounding and
-		/// the requested fraction digits.
+		/// Math.Round accepts at most 15 decimal places, so this caps the requested fraction digits;
+		/// the parse keeps as many significant digits.
 		/// </summary>
 		private const int MaximumFractionDigits = 15;
 
@@ -88,6 +88,9 @@ namespace Rendario.Common.Types
             // remove formating "," characters
             text = Regex.Replace(text, ",", "");
 
+            // remove the parentheses the pattern allows around the text
+            text = text.TrimStart('(').TrimEnd(')');
+
             // find the index of the text part
             Match theMatch;
             // This is one past the end of the mantissa, or 0 when nothing matches. In that case an
@@ -108,8 +111,9 @@ namespace Rendario.Common.Types
                     bool isMinus = theMatch.Groups["PlusMinus"].Value.Equals("-");
                     // The exponent splits into a prefix for its multiple of three and a remainder
                     // applied as a power of logAdjust. "2e7" gives Mega and 10^1, so 2 × 10^6 × 10
-                    // = 2e7. "5e-7" gives Micro and 0.1^1.
-                    modVal = exponentValue%3;
+                    // = 2e7. "5e-7" gives Micro and 0.1^1. Past Peta or Femto the remainder is the
+                    // rest of the exponent: "1e18" gives Peta and 10^3.
+                    modVal = exponentValue > 14 ? exponentValue - (int)MaximumSIPrefix : exponentValue%3;
                     logAdjust = isMinus ? 0.1 : 10; // multiply or divide by this, depending on the sign
                     eNotationPrefix = SIPrefixFromENotation(isMinus, exponentValue); // Gets the rounded value for the SI
 
@@ -131,17 +135,18 @@ namespace Rendario.Common.Types
                 // the prefix and remainder factors.
                 retValue = ParseExtendedWithInfinity(formatString);
 
-                // Update for the unit - this takes into account any ^3 cases
-                retValue *= FactorFromPrefix(eNotationPrefix, expectedUnit.PrefixExponent);
+                // The e-notation belongs to the number, so unlike a prefix it is not raised to the
+                // unit's power.
+                retValue *= FactorFromPrefix(eNotationPrefix, 1);
                 // Prefix factors are raised to the unit's PrefixExponent, so milli on a squared
                 // unit scales by 10^-6.
                 retValue *= FactorFromPrefix(prefix, expectedUnit.PrefixExponent);
                 retValue *= Math.Pow(logAdjust, (double)modVal);
 
-                // Round off to the maximum number of fraction digits. This handles the squaring/cubing errors.
+                // Round off to the maximum number of significant digits. This handles the squaring/cubing errors.
                 // e.g. 9.9999999999999995E-07 ^ 3 will give 9.9999999999999385E-19 and when converted to micro cubed size will
                 // give 0.00099999999999999385 or 9.9999999999999995E-07 with rounding to 15 significant fraction digits.
-                retValue = Math.Round(retValue, MaximumFractionDigits);
+                retValue = double.Parse(retValue.ToString("G" + MaximumFractionDigits, NumberFormatInfo.InvariantInfo), NumberFormatInfo.InvariantInfo);
             }
             catch
             {
@@ -265,9 +270,9 @@ namespace Rendario.Common.Types
             // floor(log10) is 1, giving 3 - 1 - 1 = 1 and "12.3". Zero gets significantDigits - 1.
             int neededPrecision = value == 0
                 ? Math.Abs(significantDigits - 1)
-                : Math.Abs(significantDigits - (int)Math.Floor(Math.Log10(Math.Abs(value))) - 1);
+                : Math.Max(0, significantDigits - (int)Math.Floor(Math.Log10(Math.Abs(value))) - 1);
             // Always leaves a space before the prefix and symbol, even when both are empty.
-            return String.Format("{0:F" + neededPrecision + "} ", value) + symb + unit.Symbol;
+            return String.Format(SIFormatInfo, "{0:F" + neededPrecision + "} ", value) + symb + unit.Symbol;
         }
 
         #region Value Conversions
@@ -591,8 +596,8 @@ namespace Rendario.Common.Types
             if (numberOfFractionDigits < 0 || numberOfFractionDigits > MaximumFractionDigits)
                 throw new ArgumentOutOfRangeException("numberOfFractionDigits");
 
-            // Builds a custom format such as "#.00E+0" for 2 digits, so 12345 prints as "1.23E+4".
-            var sbFormatString = new StringBuilder(@"{0:#.");
+            // Builds a custom format such as "0.00E+0" for 2 digits, so 12345 prints as "1.23E+4".
+            var sbFormatString = new StringBuilder(@"{0:0.");
             var fractionDigits = new string('0', numberOfFractionDigits);
             sbFormatString.Append(fractionDigits);
             sbFormatString.Append(@"E+0}");

@@ -81,7 +81,7 @@ namespace Rendario.Common.Types
             Unit otherUnit = (Unit)obj;
 
             //ascending by symbol
-            return this.Symbol.CompareTo(otherUnit.Symbol);
+            return string.Compare(this.Symbol, otherUnit.Symbol);
         }
 
 		/// <summary>

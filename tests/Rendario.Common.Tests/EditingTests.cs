@@ -87,6 +87,18 @@ namespace Rendario.Common.Tests
                 Assert.IsType<Length>(stage.Position);
                 Assert.Equal(0.004, stage.Position.Value, 15);
             }
+
+            // A text box hands on the typed text.
+            using (var box = new TextBox { BindingContext = new BindingContext() })
+            {
+                var binding = new Binding("Text", stage, "Position");
+                new QuantityFormatter(binding, SIPrefix.Milli);
+                box.DataBindings.Add(binding);
+                box.CreateControl();
+                box.Text = "5";
+                binding.WriteValue();
+                Assert.Equal(0.005, stage.Position.Value, 15);
+            }
         }
     }
 }

@@ -201,7 +201,12 @@ namespace Rendario.Common.Tests
             Assert.Equal(new Size2DLength(2000, 3000), Xml.RoundTrip(new Size2DLength(2, 3, SIPrefix.Kilo), out xml));
             Assert.Equal(new Size3DLength(1, 2, 3, SIPrefix.Milli), Xml.RoundTrip(new Size3DLength(1, 2, 3, SIPrefix.Milli), out xml));
 
-            Assert.Throws<XmlException>(() => new Size2DLength().CustomReadXml(XmlReader.Create(new StringReader("<S><Height>1 m</Height></S>"))));
+            // A NaN side is not written and reads back as NaN.
+            var size = Xml.RoundTrip(new Size2DLength(new Length(double.NaN), new Length(2.0)), out xml);
+            Assert.True(double.IsNaN(size.Width.Value));
+            Assert.Equal(2, size.Height.Value);
+            Assert.True(Xml.RoundTrip(Size2DLength.Empty, out xml).IsEmpty);
+            Assert.Throws<XmlException>(() => new Size2DLength().CustomReadXml(XmlReader.Create(new StringReader("<S><Height>1 m</Height><Width>1 m</Width></S>"))));
         }
     }
 

@@ -73,6 +73,7 @@ namespace Rendario.Common.Tests
             location.SetDynamicProperty("Note", "<b>bold</b>");
             location.SetDynamicProperty("Dwell", new Time(0.25));
             location.SetDynamicProperty("Load", new Mass(0.0015));
+            location.SetDynamicProperty("Pair", "Tom & Jerry < 3");
 
             var read = Read<StageLocation>(Write(location));
 
@@ -86,7 +87,8 @@ namespace Rendario.Common.Tests
             Assert.Equal("<b>bold</b>", read.GetDynamicProperty<string>("Note"));
             Assert.Equal(new Time(0.25), read.GetDynamicProperty<Time>("Dwell"));
             Assert.Equal(new Mass(0.0015), read.GetDynamicProperty<Mass>("Load"));
-            Assert.Equal(10, read.GetDynamicPropertyDictionary().Count);
+            Assert.Equal("Tom & Jerry < 3", read.GetDynamicProperty<string>("Pair"));
+            Assert.Equal(11, read.GetDynamicPropertyDictionary().Count);
         }
 
         [Fact]
@@ -117,12 +119,17 @@ namespace Rendario.Common.Tests
             // The text read from XML converts again when another type is asked for.
             Assert.Equal(42, read.GetDynamicProperty<int>("N"));
             Assert.Equal(42.0, read.GetDynamicProperty<double>("N"));
+            // A value set afterwards replaces the text read from XML.
+            read.SetDynamicProperty("N", "7");
+            Assert.Equal(7, read.GetDynamicProperty<int>("N"));
 
             var location = new StageLocation();
             location.SetDynamicProperty("Z", 1.0);
             Assert.Throws<ArgumentException>(() => location.GetDynamicProperty<Length>("Z"));
             location.RemoveDynamicProperty("Z");
             Assert.Empty(location.GetDynamicPropertyDictionary());
+            location.SetDynamicProperty("Nothing", null);
+            Assert.Null(location.GetDynamicProperty("Nothing", typeof(string)));
         }
 
         [Fact]

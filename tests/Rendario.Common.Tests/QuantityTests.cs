@@ -51,6 +51,15 @@ namespace Rendario.Common.Tests
             Quantity quantity;
             Assert.False(Quantity.TryParse("fast", Unit.Meter, out quantity));
             Assert.Null(quantity);
+
+            // Small values keep their significant digits; e-notation is not raised to the
+            // unit's power and reaches past Peta.
+            Assert.True(Quantity.TryParse("1.5 fm", Unit.Meter, out quantity));
+            Assert.Equal(1.5, quantity.Value * 1e15, 12);
+            Assert.True(Quantity.TryParse("2e3 mm^2", Unit.SquareMeter, out quantity));
+            Assert.Equal(0.002, quantity.Value, 15);
+            Assert.True(Quantity.TryParse("1e18 m", Unit.Meter, out quantity));
+            Assert.Equal(1e18, quantity.Value);
             Assert.True(Quantity.TryParse("1.5 rad", Unit.Radian, out quantity));
             Assert.IsType<Angle>(quantity);
 
@@ -132,6 +141,14 @@ namespace Rendario.Common.Tests
             Assert.Equal("s/m", inverted.Unit.Symbol);
             Assert.Equal(0.5, inverted.Value, 12);
             Assert.Equal(new QuantityDimension(length: -1, time: 1), inverted.Dimension);
+
+            // Symbols cancel, add up and stay apart piece by piece, whatever their place.
+            Assert.Equal("m/s", new DerivedQuantity(1, new Area(1), new Length(1).Invert(), new Time(1).Invert()).Unit.Symbol);
+            Assert.Equal("mol·s", (new Length(2) * new AmountOfSubstance(3) * new Time(1) / new Length(1)).Unit.Symbol);
+            Assert.Equal("m²·s", (new Length(2) * new Time(3) * new Length(1)).Unit.Symbol);
+            Assert.Equal("mol·m", (new AmountOfSubstance(2) * new Length(3)).Unit.Symbol);
+            // A negative superscript is read with its sign.
+            Assert.Equal("s/m²", new DerivedQuantity(1, new Quantity(1, Unit.ReciprocalMeter), new Time(1), new Length(1).Invert()).Unit.Symbol);
         }
 
         [Fact]
@@ -317,6 +334,13 @@ namespace Rendario.Common.Tests
             Assert.Equal(-2, (-new Angle(2.0)).Value, 12);
             Assert.True(new Angle(1.0) < new Angle(2.0));
             Assert.Equal(0.5, (2 / new Angle(4.0)).Value, 12);
+            var angle = new Angle(1.0);
+            var before = angle++;
+            Assert.Equal(1, before.Value);
+            Assert.Equal(2, angle.Value);
+            before = angle--;
+            Assert.Equal(2, before.Value);
+            Assert.Equal(1, angle.Value);
             Assert.Throws<ArgumentNullException>(() => new Angle(1.0) + null);
             Assert.Throws<ArgumentException>(() => Angle.FromQuantity(new Quantity(1, Unit.DegreeAngle)));
             Assert.Equal(1, Angle.FromQuantity(new Quantity(1, Unit.Radian)).Value);
@@ -349,6 +373,12 @@ namespace Rendario.Common.Tests
             Assert.Equal(0.3, (percent + 0.05).Value, 12);
             Assert.Equal(0.5, (percent * 2).Value, 12);
             Assert.Equal(0.75, (1 - percent).Value, 12);
+            var before = percent++;
+            Assert.Equal(0.25, before.Value, 12);
+            Assert.Equal(1.25, percent.Value, 12);
+            before = percent--;
+            Assert.Equal(1.25, before.Value, 12);
+            Assert.Equal(0.25, percent.Value, 12);
             Assert.Equal(0.25, Percent.FromQuantity(new Quantity(0.25, Unit.Percent)).Value);
             Assert.Throws<ArgumentException>(() => Percent.FromQuantity(new Length(1)));
             Assert.Throws<ArgumentNullException>(() => Percent.Add(null, percent));
@@ -358,6 +388,12 @@ namespace Rendario.Common.Tests
         public void PercentXmlRoundTrip()
         {
             Assert.Equal(0.4, QuantityXmlTests.RoundTrip(new Percent(0.4, PercentType.ZeroToOne), new Percent()).Value);
+
+            // An unset value is written as an empty element, which is read past.
+            var reader = XmlReader.Create(new StringReader("<R><P/><L>3</L></R>"));
+            reader.ReadToDescendant("P");
+            new Percent().ReadXml(reader);
+            Assert.Equal("L", reader.Name);
         }
     }
 }

@@ -147,6 +147,7 @@ namespace Rendario.Common.Tests
             Assert.Equal("1/({0}N·m)", UnitProcessing.Invert(Unit.NewtonMeter).Symbol);
             Assert.Equal("m", UnitProcessing.Invert(new Unit("1/(m)")).Symbol);
             Assert.Equal(-3, UnitProcessing.Invert(Unit.CubicMeter).PrefixExponent);
+            Assert.Equal("m¯²", UnitProcessing.Invert(Unit.SquareMeter).Symbol);
         }
 
         [Fact]
@@ -193,6 +194,10 @@ namespace Rendario.Common.Tests
             Assert.Equal(0, 1.2345.CompareRoundedSignificantDigits(1.2349, 3));
             Assert.Equal(1230, 1234.5678.RoundToSignificantDigits(3), 9);
             Assert.Equal(1.9, 1.99.TruncateToSignificantDigits(2), 12);
+            // Very small values keep their digits.
+            Assert.Equal(1.23, 1.2345e-19.RoundToSignificantDigits(3) * 1e19, 12);
+            Assert.Equal(1.23, 1.2345e-16.TruncateToSignificantDigits(3) * 1e16, 12);
+            Assert.Equal(1.23, 1.2345e-27.TruncateToSignificantDigits(3) * 1e27, 12);
         }
 
         [Fact]
@@ -230,8 +235,9 @@ namespace Rendario.Common.Tests
             Assert.Equal(-1, (-1.0f).Compare(1.0f, 5));
             Assert.Equal(-1, (-1.0f).Compare(4.0f, 5, out difference));
             Assert.Equal(int.MaxValue, difference);
-            // Widened to double, one float step is many double steps.
-            Assert.Equal(-1, 1.0f.Compare(next));
+            // The default tolerance is counted in float steps.
+            Assert.Equal(0, 1.0f.Compare(next));
+            Assert.Equal(0, RangeComparer.Compare(1.0f, next));
         }
 
         [Fact]

@@ -7,9 +7,10 @@ namespace Rendario.Common.Quantities.CompositeQuantities
     internal class LengthComponentXmlReader
     {
         /// <summary>
-        /// The reader must sit on the element named componentName, otherwise XmlException is
-        /// thrown. An empty element is consumed and yields null; otherwise its text is parsed with
-        /// Length's TypeConverter.
+        /// A NaN component is not written (see LengthComponentXmlWriter), so when the reader does
+        /// not sit on the element named componentName, the component reads as NaN and nothing is
+        /// consumed. An empty element is consumed and yields null; otherwise its text is parsed
+        /// with Length's TypeConverter.
         /// </summary>
         public Length ReadComponentXml(string componentName, XmlReader reader)
         {
@@ -17,8 +18,7 @@ namespace Rendario.Common.Quantities.CompositeQuantities
             Length value = null;
             if (!reader.Name.Equals(componentName))
             {
-                throw new XmlException("Expecting " + componentName + " element but encountered " + reader.Name +
-                                       " instead.");
+                return new Length(Double.NaN);
             }
             if (!reader.IsEmptyElement)
             {

@@ -185,13 +185,15 @@ namespace Rendario.Common.Quantities.CompositeQuantities
 
         /// <summary>
         /// Expects the wrapper element at the cursor and consumes its start tag. Children must come
-        /// as Width then Height, the order CustomWriteXml uses, because each read checks the
-        /// element name.
+        /// as Width then Height, the order CustomWriteXml uses; a side that is not there, as
+        /// CustomWriteXml leaves out a NaN side, reads as NaN.
         /// </summary>
         public void CustomReadXml(XmlReader reader)
         {
             var componentReader = new LengthComponentXmlReader();
             reader.MoveToContent();
+            // An empty wrapper, as CustomWriteXml leaves for Empty, reads as Empty.
+            if (reader.IsEmptyElement) { reader.Read(); this = Empty; return; }
             reader.ReadStartElement();
             // Returns early with nothing assigned when the first child is an empty element.
             if (reader.IsEmptyElement)

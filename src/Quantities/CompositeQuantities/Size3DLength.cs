@@ -203,12 +203,14 @@ namespace Rendario.Common.Quantities.CompositeQuantities
 
         /// <summary>
         /// Consumes the wrapper start tag at the cursor, then reads Width, Height and Depth in the
-        /// order CustomWriteXml writes them. A name mismatch throws XmlException.
+        /// order CustomWriteXml writes them. A side that is not there reads as NaN.
         /// </summary>
         public void CustomReadXml(XmlReader reader)
         {
             var componentReader = new LengthComponentXmlReader();
             reader.MoveToContent();
+            // An empty wrapper, as CustomWriteXml leaves for Empty, reads as Empty.
+            if (reader.IsEmptyElement) { reader.Read(); this = Empty; return; }
             reader.ReadStartElement();
             // If the first child is an empty element, the method returns at once and leaves all
             // sides unchanged.

@@ -257,6 +257,8 @@ namespace Rendario.Common.Quantities.CompositeQuantities
 
             // Move the reader ahead
             reader.MoveToContent();//The current node is <Vector2DLength>
+            // An empty wrapper, as CustomWriteXml leaves for Empty, reads as Empty.
+            if (reader.IsEmptyElement) { reader.Read(); this = Empty; return; }
             // Consumes the <Vector2DLength> start tag, which is expected to wrap the components
             // written by CustomWriteXml.
             reader.ReadStartElement();//<Vector2DLength>

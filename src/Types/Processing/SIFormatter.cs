@@ -220,7 +220,7 @@ namespace Rendario.Common.Types.Processing
             int subtract = 0;
             if (value != 0)
             {
-                subtract = Math.Abs(significantDigits - (int)Math.Floor(Math.Log10(Math.Abs(value))) - 1);
+                subtract = Math.Max(0, significantDigits - (int)Math.Floor(Math.Log10(Math.Abs(value))) - 1);
                 // Keeps the F specifier within the 0–99 range it accepts.
                 subtract = Math.Min(99, subtract);
             }
@@ -529,11 +529,11 @@ namespace Rendario.Common.Types.Processing
         }
 
         /// <summary>
-        /// For 2 digits this gives "{0:#.00E+0}", so 12345 prints as "1.23E+4".
+        /// For 2 digits this gives "{0:0.00E+0}", so 12345 prints as "1.23E+4".
         /// </summary>
         private static string GetStringFormat(int numberOfFractionDigits)
         {
-            StringBuilder builder = new StringBuilder("{0:#.");
+            StringBuilder builder = new StringBuilder("{0:0.");
             string fractionString = new string('0', numberOfFractionDigits);
             builder.Append(fractionString);
             builder.Append("E+0}");

@@ -53,8 +53,8 @@ namespace Rendario.Common.Types.Processing
             }
             else
             {
-
-                return new Unit(symbol + "¯¹", -prefixExponent);
+                // The exponent is negated, so "m" inverts to "m¯¹" and "m²" to "m¯²".
+                return new Unit(GetSymbol(symbol) + CreateExponent(-GetExponent(symbol)), -prefixExponent);
             }
 
         }
