@@ -87,7 +87,7 @@ namespace Rendario
             int difference;
             // The fixed tolerance of 5 ULPs is counted in float steps, so floats that differ by one
             // float ULP compare equal.
-            return RangeComparer.Compare(value, compareToValue, 5, out difference);
+            return RangeComparer.Compare(value, compareToValue, RangeComparer.DefaultTolerance, out difference);
         }
 
         /// <summary>

@@ -141,7 +141,7 @@ namespace Rendario.Common.Types
                 // Prefix factors are raised to the unit's PrefixExponent, so milli on a squared
                 // unit scales by 10^-6.
                 retValue *= FactorFromPrefix(prefix, expectedUnit.PrefixExponent);
-                retValue *= Math.Pow(logAdjust, (double)modVal);
+                retValue *= Math.Pow(logAdjust, modVal);
 
                 // Round off to the maximum number of significant digits. This handles the squaring/cubing errors.
                 // e.g. 9.9999999999999995E-07 ^ 3 will give 9.9999999999999385E-19 and when converted to micro cubed size will
@@ -230,15 +230,13 @@ namespace Rendario.Common.Types
         {
             // A NaN precision selects fraction-digit formatting. IsNaN is needed because NaN never
             // equals itself.
-            var formattedValue = double.IsNaN(precision) ? ToScientificFormatUsingFractionDigits(value, unit, numberOfFractionDigits) : ToScientificFormatUsingPrecision(value, unit, precision);
-            return formattedValue;
+            return double.IsNaN(precision) ? ToScientificFormatUsingFractionDigits(value, unit, numberOfFractionDigits) : ToScientificFormatUsingPrecision(value, unit, precision);
         }
 
         private static string ToSIFormat(double value, Unit unit, SIPrefix minimumPrefix, SIPrefix maximumPrefix, int numberOfFractionDigits, double precision, double maximumMagnitude)
         {
             // Without maximumMagnitude, the prefix is chosen from the value itself.
-            var formattedValue = double.IsNaN(precision) ? ToSIFormatUsingFractionDigits(value, unit, minimumPrefix, maximumPrefix, numberOfFractionDigits) : ToSIFormatUsingPrecision(value, unit, double.IsNaN(maximumMagnitude) ? value : maximumMagnitude, precision);
-            return formattedValue;
+            return double.IsNaN(precision) ? ToSIFormatUsingFractionDigits(value, unit, minimumPrefix, maximumPrefix, numberOfFractionDigits) : ToSIFormatUsingPrecision(value, unit, double.IsNaN(maximumMagnitude) ? value : maximumMagnitude, precision);
         }
 
         #endregion // SIFormat
@@ -376,9 +374,9 @@ namespace Rendario.Common.Types
 			return prefix;
 		}
 
-		private static SIPrefix SIPrefixFromChar(char characher)
+		private static SIPrefix SIPrefixFromChar(char character)
 		{
-			switch (characher)
+			switch (character)
 			{
 				case 'f':
 					return SIPrefix.Femto;
@@ -481,7 +479,7 @@ namespace Rendario.Common.Types
 			return ix;
 		}
 
-		internal static SIPrefix FindSIPrefix(Unit unit, double value, SIPrefix minimumPrefix, SIPrefix maximumPrefix, int signiFicantDigits = MaximumFractionDigits)
+		internal static SIPrefix FindSIPrefix(Unit unit, double value, SIPrefix minimumPrefix, SIPrefix maximumPrefix, int significantDigits = MaximumFractionDigits)
 		{
 			// These units never take a prefix.
 			if (unit == Unit.DegreeAngle || unit == Unit.Percent || unit == Unit.None)
@@ -499,8 +497,8 @@ namespace Rendario.Common.Types
 			// The factor applies only when significant digits are fewer than the exponent's
 			// magnitude. For example, 3 digits on a squared unit (exponent 6) multiplies by 10^3.
 			// With the default of 15 it stays 1.
-			if (signiFicantDigits < Math.Abs(exponent))
-				factor = Math.Pow(10, Math.Abs(exponent - signiFicantDigits));
+			if (significantDigits < Math.Abs(exponent))
+				factor = Math.Pow(10, Math.Abs(exponent - significantDigits));
 
 			// For a squared unit and 2e-6: log10 is about -5.7, divided by 6 is about -0.95, floor
 			// gives -1, times 6 gives -6, and divided by 2 gives -3, so milli. Zero was replaced
@@ -581,9 +579,9 @@ namespace Rendario.Common.Types
 			// The prefix comes from maximumValue and is then forced as both minimum and maximum. A
 			// maximum of 1500 m and precision 0.5 give kilo, and 0.5 / 10^3 = 0.0005 needs 4
 			// digits, so 1234.56 prints as "1.2346 km".
-			var justARound = FindSIPrefix(unit, maximumValue, SIPrefix.Femto, SIPrefix.Peta);
-			int digits = NumberOfFractionalDigitsRequired(precision, (int)justARound, unit.PrefixExponent);
-			return ToSIFormatUsingFractionDigits(value, unit, justARound, justARound, digits);
+			var prefix = FindSIPrefix(unit, maximumValue, SIPrefix.Femto, SIPrefix.Peta);
+			int digits = NumberOfFractionalDigitsRequired(precision, (int)prefix, unit.PrefixExponent);
+			return ToSIFormatUsingFractionDigits(value, unit, prefix, prefix, digits);
 		}
 
 		private static string ToScientificFormatUsingFractionDigits(double value, Unit unit, int numberOfFractionDigits)
@@ -612,8 +610,8 @@ namespace Rendario.Common.Types
 			// This is the decimal exponent of the value. For 12345 it is 4, so precision 10 scales
 			// to 0.001 and needs 3 fraction digits.
 			var valueExponent = ((int)Math.Floor(Math.Log10(Math.Abs(value))));
-			int numberOfFractinalDigits = NumberOfFractionalDigitsRequired(precision, valueExponent, 1);
-			return ToScientificFormatUsingFractionDigits(value, unit, numberOfFractinalDigits);
+			int numberOfFractionalDigits = NumberOfFractionalDigitsRequired(precision, valueExponent, 1);
+			return ToScientificFormatUsingFractionDigits(value, unit, numberOfFractionalDigits);
 		}
 
 		private static NumberFormatInfo SIFormatInfo

@@ -39,8 +39,7 @@ namespace Rendario.Common.Types.Processing
 			voltage = Math.Abs(voltage);
 			double energy = Constants.ElementaryCharge * voltage;
 			double lightEnergy = Constants.ElectronMass * Constants.SpeedOfLight * Constants.SpeedOfLight;
-			double wavelength = Constants.PlanckConstant / Math.Pow(2 * Constants.ElectronMass * energy * (1 + (energy / (2 * lightEnergy))), 0.5);
-			return wavelength;
+			return Constants.PlanckConstant / Math.Pow(2 * Constants.ElectronMass * energy * (1 + (energy / (2 * lightEnergy))), 0.5);
 		}
 
 		/// <summary>
@@ -52,7 +51,7 @@ namespace Rendario.Common.Types.Processing
 			new Converter { Source = Unit.Radian, Target = Unit.DegreeAngle, Factor = 180 / Math.PI },	
 			new Converter { Source = Unit.Pascal, Target = Unit.MilliBar, Factor = 0.01 },
 			new Converter { Source = Unit.Pascal, Target = Unit.Torr, Factor = 0.00750061683 },
-			new Converter { Source = Unit.Kelvin, Target = Unit.DegreeCelsius, Factor = 1, Offset = 273.15 },
+			new Converter { Source = Unit.Kelvin, Target = Unit.DegreeCelsius, Factor = 1, Offset = CelciusOffset },
 			new Converter { Source = Unit.None, Target = Unit.Percent, Factor = 100 },
 			new Converter { Source = Unit.Meter, Target = Unit.Angstrom, Factor = 1e10 },
             new Converter { Source = Unit.CoulombPerSquareMeter, Target = Unit.ElectronsPerSquareNanometer, Factor = 1e-18 / Constants.ElementaryCharge },

@@ -217,15 +217,15 @@ namespace Rendario.Common.Types.Processing
 
             value /= FactorFromPrefix(usedPrefix, unit.PrefixExponent);
 
-            int subtract = 0;
+            int fractionDigits = 0;
             if (value != 0)
             {
-                subtract = Math.Max(0, significantDigits - (int)Math.Floor(Math.Log10(Math.Abs(value))) - 1);
+                fractionDigits = Math.Max(0, significantDigits - (int)Math.Floor(Math.Log10(Math.Abs(value))) - 1);
                 // Keeps the F specifier within the 0–99 range it accepts.
-                subtract = Math.Min(99, subtract);
+                fractionDigits = Math.Min(99, fractionDigits);
             }
 
-            return string.Format("{0:F" + subtract.ToString() + "} ", value) + symbolOfPrefix + unit.Symbol;
+            return string.Format("{0:F" + fractionDigits.ToString() + "} ", value) + symbolOfPrefix + unit.Symbol;
 		}
 
         private static string SymbolFromPrefix(SIPrefix prefix)
@@ -333,9 +333,9 @@ namespace Rendario.Common.Types.Processing
             return prefix;
         }
 
-        private static SIPrefix SIPrefixFromChar(char charachter)
+        private static SIPrefix SIPrefixFromChar(char character)
         {
-            switch (charachter)
+            switch (character)
             {
                 case 'f':
                     return SIPrefix.Femto;
@@ -408,7 +408,7 @@ namespace Rendario.Common.Types.Processing
         /// clamped into the limits. Example for exponent 2: 5e-6 m² gives floor(−5.3/6)·6/2 = −3,
         /// which is milli, so the result is 5 mm².
         /// </summary>
-        private static SIPrefix FindSIPrefix(Unit unit, double value, SIPrefix minimumPrefix, SIPrefix maximumPrefix, SIPrefix defaultPrefix, int signiFicantDigits = MaximumFractionDigits)
+        private static SIPrefix FindSIPrefix(Unit unit, double value, SIPrefix minimumPrefix, SIPrefix maximumPrefix, SIPrefix defaultPrefix, int significantDigits = MaximumFractionDigits)
         {
             if (unit == Unit.DegreeAngle || unit == Unit.Percent || unit == Unit.None)
             {
@@ -424,9 +424,9 @@ namespace Rendario.Common.Types.Processing
                 // With fewer significant digits than 3·|exponent|, the value is scaled up before
                 // the log so the prefix changes later. For example, with 2 digits 0.5 m stays
                 // "0.50 m" instead of 500 mm.
-                if (signiFicantDigits < Math.Abs(3 * unit.PrefixExponent))
+                if (significantDigits < Math.Abs(3 * unit.PrefixExponent))
                 {
-                    additionalMultiplier = Math.Pow(10, Math.Abs(3 * unit.PrefixExponent - signiFicantDigits));
+                    additionalMultiplier = Math.Pow(10, Math.Abs(3 * unit.PrefixExponent - significantDigits));
                 }
                 return PrefixFromExponent((int)Math.Floor(Math.Log10(value * additionalMultiplier) / prefixMultiplier) * prefixMultiplier / unit.PrefixExponent, 
                                           minimumPrefix, maximumPrefix);
@@ -462,7 +462,6 @@ namespace Rendario.Common.Types.Processing
             if (value != 0 && useExponent)
             {
                 resultFormat = GetStringFormat(numberOfFractionDigits);
-                string.Format(resultFormat, result);
             }
 			else
 			{

@@ -90,22 +90,18 @@ namespace Rendario.Common.Types.Processing
             List<string> symbolsFromUnitADenominator;
             List<string> symbolsFromUnitBDenominator;
 
-            // The out variables are crossed by name: unitA's numerator lands in the list called B
-            // and the other way round. The combining below is symmetric in the two numerators, so
-            // the result is the same.
-            SplitUnitInSymbols(unitA, out symbolsFromUnitBNumerator, out symbolsFromUnitADenominator);
-            SplitUnitInSymbols(unitB, out symbolsFromUnitANumerator, out symbolsFromUnitBDenominator);
+            SplitUnitInSymbols(unitA, out symbolsFromUnitANumerator, out symbolsFromUnitADenominator);
+            SplitUnitInSymbols(unitB, out symbolsFromUnitBNumerator, out symbolsFromUnitBDenominator);
 
-            AppendSymbols(symbolsFromUnitBNumerator, symbolsFromUnitANumerator);
+            AppendSymbols(symbolsFromUnitANumerator, symbolsFromUnitBNumerator);
             // Both denominators are merged into one list, which is then inverted and added to the
             // numerator. Example: m/s times s gives m·s·s¯¹, which reduces to m.
             symbolsFromUnitADenominator = AppendSymbols(symbolsFromUnitADenominator, symbolsFromUnitBDenominator);
-            AppendSymbols(symbolsFromUnitBNumerator, InvertSymbols(symbolsFromUnitADenominator));
+            AppendSymbols(symbolsFromUnitANumerator, InvertSymbols(symbolsFromUnitADenominator));
 
             // The result always has an empty numerator-over-denominator form; negative exponents
             // carry what was below the '/'.
-            Unit compundUnit = new Unit(CombineSymbols(symbolsFromUnitBNumerator));
-            return compundUnit;
+            return new Unit(CombineSymbols(symbolsFromUnitANumerator));
         }
 
         private static List<string> AppendSymbols(List<string> symbolsA, List<string> symbolsB)
