@@ -437,10 +437,7 @@ namespace Rendario.Common.Quantities
         /// <param name="value">Value to be incremented.</param>
         public static Angle operator ++(Angle value)
         {
-            Angle instance = value;
-            double val = instance.Value + 1;
-
-            return new Angle(val);
+            return new Angle(value.Value + 1);
         }
 
 
@@ -488,10 +485,7 @@ namespace Rendario.Common.Quantities
         /// <param name="value">Value to be decremented.</param>
         public static Angle operator --(Angle value)
         {
-            Angle instance = value;
-            double val = instance.Value - 1;
-
-            return new Angle(val);
+            return new Angle(value.Value - 1);
         }
 
 

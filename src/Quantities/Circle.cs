@@ -23,8 +23,8 @@ namespace Rendario.Common.Quantities
         public CustomTuple<Length, Length> CalculateX(Length y)
         {
             var yCoord = y - Center.Y;
-            double dYCoord = (double)(Quantity)yCoord;
-            double dRadius = (double)(Quantity)Radius;
+            double dYCoord = (double)yCoord;
+            double dRadius = (double)Radius;
             // Offsets beyond the radius have no intersection and return null. An offset equal to
             // the radius touches the circle once, so both returned values are equal.
             if (System.Math.Abs(dYCoord) > dRadius) //If yCoord is too large to hit the circle
@@ -35,12 +35,11 @@ namespace Rendario.Common.Quantities
             // 4 and −4.
             var sqrt = dRadius * dRadius - dYCoord * dYCoord; //calculate the square, the remaining calculations are now just in the x axis
             var requiredHalfCircleWidth = System.Math.Sqrt(sqrt);
-            var x1 = requiredHalfCircleWidth + (double)(Quantity)Center.X;
-            var x2 = -requiredHalfCircleWidth + (double)(Quantity)Center.X;
+            var x1 = requiredHalfCircleWidth + (double)Center.X;
+            var x2 = -requiredHalfCircleWidth + (double)Center.X;
 
             // The first item is always the larger coordinate, from the positive root.
-            var retValue = new CustomTuple<Length, Length>(new Length(x1), new Length(x2));
-            return retValue;
+            return new CustomTuple<Length, Length>(new Length(x1), new Length(x2));
         }
 
         /// <summary>
@@ -51,8 +50,8 @@ namespace Rendario.Common.Quantities
         public CustomTuple<Length, Length> CalculateY(Length x)
         {
             var xCoord = x - Center.X;
-            double dXCoord = (double)(Quantity)xCoord;
-            double dRadius = (double)(Quantity)Radius;
+            double dXCoord = (double)xCoord;
+            double dRadius = (double)Radius;
             // The same bound as in CalculateX, applied along the x axis.
             if (System.Math.Abs(dXCoord) > dRadius) //If xCoord is too large to hit the circle
             {
@@ -60,11 +59,10 @@ namespace Rendario.Common.Quantities
             }
             var sqrt = dRadius * dRadius - dXCoord * dXCoord; //calculate the square, the remaining calculations are now just in the y axis
             var requiredHalfCircleHeight = System.Math.Sqrt(sqrt);
-            var y1 = requiredHalfCircleHeight + (double)(Quantity)Center.Y;
-            var y2 = -requiredHalfCircleHeight + (double)(Quantity)Center.Y;
+            var y1 = requiredHalfCircleHeight + (double)Center.Y;
+            var y2 = -requiredHalfCircleHeight + (double)Center.Y;
 
-            var retValue = new CustomTuple<Length, Length>(new Length(y1), new Length(y2));
-            return retValue;
+            return new CustomTuple<Length, Length>(new Length(y1), new Length(y2));
         }
 
     }

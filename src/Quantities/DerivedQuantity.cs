@@ -84,13 +84,11 @@ namespace Rendario.Common.Quantities
             {
                 if (dimension == null)
                 {
-                    var tDimension = new QuantityDimension();
                     // Multiplying quantities adds their dimensions, so the dimensions of the
                     // components are summed. InternalQuantities must be set before the first read,
                     // because Aggregate throws on null. The result is cached, so it is computed
                     // only once.
-                    tDimension = InternalQuantities.Aggregate(tDimension, (current, aq) => current + aq.Dimension);
-                    dimension = tDimension;
+                    dimension = InternalQuantities.Aggregate(new QuantityDimension(), (current, aq) => current + aq.Dimension);
                 }
                 return dimension;
             }
@@ -175,8 +173,8 @@ namespace Rendario.Common.Quantities
             mergeSymbols(ref unitNumerator, ref unitDenominator);
           
             // An empty numerator becomes "1", so a denominator-only unit reads "1/s".
-            var unitString2 = !string.IsNullOrEmpty(unitNumerator) ? unitNumerator : "1";
-            if (!string.IsNullOrEmpty(unitDenominator)) unitString2 += "/" + unitDenominator;
+            var unitSymbol = !string.IsNullOrEmpty(unitNumerator) ? unitNumerator : "1";
+            if (!string.IsNullOrEmpty(unitDenominator)) unitSymbol += "/" + unitDenominator;
 
             // If no component raised the prefix exponent, the PrefixExponent of the first
             // component's unit is used. This applies only when there are several components and
@@ -184,7 +182,7 @@ namespace Rendario.Common.Quantities
             if (iPrefixExponent == 1 && InternalQuantities.Length > 1 && InternalQuantities[0].Exponent > 0)
                 iPrefixExponent = InternalQuantities[0].Unit.PrefixExponent;
 
-            return new Unit(unitString2, iPrefixExponent);
+            return new Unit(unitSymbol, iPrefixExponent);
         }
 
         private void combineunits(string iq, int exponent, ref string unitString, out int prefixExponent)
@@ -249,12 +247,12 @@ namespace Rendario.Common.Quantities
             // The symbol is matched as a whole piece, so "m" is not found inside "mol".
             var indexOfSymbol = Regex.Match(addTo, "(?<![^·])" + Regex.Escape(symbol) + "(?![^·¯¹²³^])").Index + symbol.Length;
             int existingExp = 1;
-            int mult = 1;
+            int exponentLength = 1;
 
             if (indexOfSymbol < addTo.Length)
             {
-                string path = addTo.Substring(indexOfSymbol, 1);
-                switch (path)
+                string nextCharacter = addTo.Substring(indexOfSymbol, 1);
+                switch (nextCharacter)
                 {
                     case "¹":
                         existingExp = 1;
@@ -262,7 +260,7 @@ namespace Rendario.Common.Quantities
                     case "·":
                         // The separator to the next piece stays.
                         existingExp = 1;
-                        mult = 0;
+                        exponentLength = 0;
                         break;
                     case "²":
                         existingExp = 2;
@@ -272,10 +270,10 @@ namespace Rendario.Common.Quantities
                         break;
                     default:
                         int.TryParse(addTo.Substring(indexOfSymbol + 1, addTo.Length - (indexOfSymbol + 1)), out existingExp);
-                        mult = 1 + 1 + addTo.Length - (indexOfSymbol + 2);
+                        exponentLength = addTo.Length - indexOfSymbol;
                         break;
                 }
-                addTo = addTo.Remove(indexOfSymbol, mult);
+                addTo = addTo.Remove(indexOfSymbol, exponentLength);
             }
 
             var strSuffix = StringHelper.GetExponentString(Math.Abs(exponentToAdd + existingExp));

@@ -29,9 +29,7 @@ namespace Rendario.Common.Quantities
         {
             // e.DesiredType needs a public constructor taking (double, SIPrefix); the typed number,
             // a double or the text of a text box, is read as being in desiredPrefix.
-            var newQuantity =
-                (Quantity)Activator.CreateInstance(e.DesiredType, new object[] { Convert.ToDouble(e.Value), this.desiredPrefix });
-            e.Value = newQuantity;
+            e.Value = (Quantity)Activator.CreateInstance(e.DesiredType, new object[] { Convert.ToDouble(e.Value), this.desiredPrefix });
         }
 
         private void binding_Format(object sender, ConvertEventArgs e)

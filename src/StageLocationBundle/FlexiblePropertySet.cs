@@ -289,7 +289,7 @@ namespace Rendario.Common.StageLocationBundle
                                         "Error occurred when trying to convert the following string in to Type \"{0}\":{1}{2}",
                                         item.PropertyType,
                                         Environment.NewLine,
-                                        (string)propertyValue));
+                                        stringPropertyValue));
                             }
                         }
                     }
@@ -437,8 +437,7 @@ namespace Rendario.Common.StageLocationBundle
                         var typeConverter = TypeDescriptor.GetConverter(type);
                         if (typeConverter.CanConvertFrom(typeof(string)))
                         {
-                            var valueObject = typeConverter.ConvertFrom(valueExpression);
-                            result = valueObject;
+                            result = typeConverter.ConvertFrom(valueExpression);
                             return true;
                         }
                     }

@@ -2,7 +2,6 @@ using System;
 using System.Windows;
 using System.Xml;
 using Rendario.Common.Types;
-using Rendario.Common.Quantities.CompositeQuantities;
 
 namespace Rendario.Common.Quantities.CompositeQuantities
 {

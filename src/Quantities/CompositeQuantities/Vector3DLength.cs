@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Media.Media3D;
 using Rendario.Common.Types;
-using Rendario.Common.Quantities.CompositeQuantities;
 
 namespace Rendario.Common.Quantities.CompositeQuantities
 {

@@ -87,7 +87,7 @@ namespace Rendario.Common.Quantities.DimensionDescriptors
                     if (item is DerivedQuantity)
                     {
                         hasDimensionLess |=
-                            ((DerivedQuantity) item).InternalQuantities.Any(item1 => item1.Dimension.IsDimensionless);
+                            ((DerivedQuantity) item).InternalQuantities.Any(internalQuantity => internalQuantity.Dimension.IsDimensionless);
                     }
                     else
                     {

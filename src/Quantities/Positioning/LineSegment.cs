@@ -104,11 +104,11 @@ namespace Rendario.Common.Quantities.Positioning
             var line = new LinearModel(this);
             if (line.ContainsPoint(point))
             {
-                var temp1 = new LineSegment(point, this.P1);
-                var temp2 = new LineSegment(point, this.P2);
+                var segmentToP1 = new LineSegment(point, this.P1);
+                var segmentToP2 = new LineSegment(point, this.P2);
                 // For a point on the line, being within Length of both endpoints holds only
                 // between them.
-                if (temp1.Length <= this.Length && temp2.Length <= this.Length)
+                if (segmentToP1.Length <= this.Length && segmentToP2.Length <= this.Length)
                 {
                     return true;
                 }

@@ -51,23 +51,23 @@ namespace Rendario.Common.Quantities.Positioning
             // An infinite slope gives a vertical line; with no x-position known, C becomes +∞.
             if (double.IsNegativeInfinity(slope) || double.IsPositiveInfinity(slope))
             {
-                this.A = (Length)1;
-                this.B = (Length)0;
+                this.A = 1;
+                this.B = 0;
                 this.C = (Length)double.PositiveInfinity;
                 return;
             }
 
             if (Math.Abs(slope) < this.Epsilon)
             {
-                this.A = (Length)0;
-                this.B = (Length)1;
+                this.A = 0;
+                this.B = 1;
                 this.C = (Length)yIntercept;
                 return;
             }
 
             // General case -slope·x + y = yIntercept, e.g. slope 2, intercept 3 gives -2x + y = 3.
-            this.A = -(Length)slope;
-            this.B = (Length)1;
+            this.A = -slope;
+            this.B = 1;
             this.C = (Length)yIntercept;
         }
 
@@ -81,22 +81,22 @@ namespace Rendario.Common.Quantities.Positioning
         {
             if (double.IsNegativeInfinity(slope) || double.IsPositiveInfinity(slope))
             {
-                this.A = (Length)1;
-                this.B = (Length)0;
+                this.A = 1;
+                this.B = 0;
                 this.C = (Length)point.X;
                 return;
             }
 
             if (Math.Abs(slope) < this.Epsilon)
             {
-                this.A = (Length)0;
-                this.B = (Length)1;
+                this.A = 0;
+                this.B = 1;
                 this.C = (Length)point.Y;
                 return;
             }
 
-            this.A = -(Length)slope;
-            this.B = (Length)1;
+            this.A = -slope;
+            this.B = 1;
             // C = -slope·X + Y, e.g. slope 2 through (1, 5) gives -2x + y = 3.
             this.C = this.A * point.X + point.Y;
         }
@@ -189,17 +189,17 @@ namespace Rendario.Common.Quantities.Positioning
         public Point<Length> GetIntersection(LinearModel line2)
         {
             // Cramer's rule with D = A1·B2 − A2·B1.
-            var currentDetermination = this.A * line2.B - line2.A * this.B;
+            var determinant = this.A * line2.B - line2.A * this.B;
 
             // Parallel and coincident lines both return (+∞, +∞) instead of throwing.
-            if (Math.Abs(currentDetermination) < this.Epsilon)
+            if (Math.Abs(determinant) < this.Epsilon)
             {
                 // two lines are parallel no intersection
                 return new Point<Length>((Length)double.PositiveInfinity, (Length)double.PositiveInfinity);
             }
 
-            var x = (line2.B * this.C - this.B * line2.C) / currentDetermination;
-            var y = (this.A * line2.C - line2.A * this.C) / currentDetermination;
+            var x = (line2.B * this.C - this.B * line2.C) / determinant;
+            var y = (this.A * line2.C - line2.A * this.C) / determinant;
             return new Point<Length>(x, y);
         }
 
