@@ -204,7 +204,7 @@ namespace Rendario.Common.Quantities
         /// <param name="quantity">Specifies the string to convert.</param>
         /// <param name="unit">Specifies the unit of measurement of the input string.</param>
         /// <param name="qty">Returns the value converted to its Angle equivalent.</param>
-        public static new bool TryParse(string quantity, Unit unit, out Angle qty)
+        public static bool TryParse(string quantity, Unit unit, out Angle qty)
         {
             Quantity q;
             bool result = Quantity.TryParse(quantity, unit, out q);

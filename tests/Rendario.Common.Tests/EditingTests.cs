@@ -25,7 +25,7 @@ namespace Rendario.Common.Tests
     }
 
     /// <summary>
-    /// J13: editing support.
+    /// Editing support.
     /// </summary>
     public class EditingTests
     {

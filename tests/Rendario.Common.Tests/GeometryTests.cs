@@ -36,7 +36,7 @@ namespace Rendario.Common.Tests
     }
 
     /// <summary>
-    /// J9: rectangles, sizes and points of quantities.
+    /// Rectangles, sizes and points of quantities.
     /// </summary>
     public class RectangleTests
     {
@@ -130,7 +130,7 @@ namespace Rendario.Common.Tests
     }
 
     /// <summary>
-    /// J10: length vectors and sizes.
+    /// Length vectors and sizes.
     /// </summary>
     public class CompositeTests
     {
@@ -211,7 +211,7 @@ namespace Rendario.Common.Tests
     }
 
     /// <summary>
-    /// J11: lines, segments and circles.
+    /// Lines, segments and circles.
     /// </summary>
     public class PositioningTests
     {

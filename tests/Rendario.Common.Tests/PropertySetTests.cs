@@ -37,7 +37,7 @@ namespace Rendario.Common.Tests
     }
 
     /// <summary>
-    /// J12: property sets.
+    /// Property sets.
     /// </summary>
     public class PropertySetTests
     {

@@ -15,7 +15,7 @@ namespace Rendario.Common.Tests
     using Xunit;
 
     /// <summary>
-    /// J5: quantity text.
+    /// Quantity text.
     /// </summary>
     public class QuantityTextTests
     {
@@ -107,7 +107,7 @@ namespace Rendario.Common.Tests
     }
 
     /// <summary>
-    /// J6: quantity arithmetic and dimensions.
+    /// Quantity arithmetic and dimensions.
     /// </summary>
     public class QuantityAlgebraTests
     {
@@ -258,7 +258,7 @@ namespace Rendario.Common.Tests
     }
 
     /// <summary>
-    /// J14: binary serialization of quantities.
+    /// Binary serialization of quantities.
     /// </summary>
     public class QuantitySerializationTests
     {
@@ -288,7 +288,7 @@ namespace Rendario.Common.Tests
     }
 
     /// <summary>
-    /// J7: Angle.
+    /// Angle.
     /// </summary>
     public class AngleTests
     {
@@ -357,7 +357,7 @@ namespace Rendario.Common.Tests
     }
 
     /// <summary>
-    /// J8: Percent.
+    /// Percent.
     /// </summary>
     public class PercentTests
     {

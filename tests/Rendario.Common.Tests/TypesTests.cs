@@ -14,7 +14,7 @@ namespace Rendario.Common.Tests
     using SIFormat = Rendario.Common.Types.Processing.SIFormat;
 
     /// <summary>
-    /// J1: SI text.
+    /// SI text.
     /// </summary>
     public class SITextTests
     {
@@ -62,7 +62,7 @@ namespace Rendario.Common.Tests
     }
 
     /// <summary>
-    /// J2: unit conversions.
+    /// Unit conversions.
     /// </summary>
     public class ConversionTests
     {
@@ -116,7 +116,7 @@ namespace Rendario.Common.Tests
     }
 
     /// <summary>
-    /// J3: unit algebra.
+    /// Unit algebra.
     /// </summary>
     public class UnitAlgebraTests
     {
@@ -179,7 +179,7 @@ namespace Rendario.Common.Tests
     }
 
     /// <summary>
-    /// J4: approximate comparison of doubles and floats.
+    /// Approximate comparison of doubles and floats.
     /// </summary>
     public class ComparisonTests
     {
