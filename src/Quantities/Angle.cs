@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Xml;
 using System.Xml.Serialization;
-using System.Drawing.Design;
 using System.Globalization;
 
 using Rendario.Common.Types;

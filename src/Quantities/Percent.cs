@@ -2,7 +2,6 @@ namespace Rendario.Common.Quantities
 {
     using System;
     using System.ComponentModel;
-    using System.Diagnostics.CodeAnalysis;
     using System.Globalization;
     using System.Runtime.Serialization;
 

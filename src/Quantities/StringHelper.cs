@@ -1,6 +1,5 @@
 namespace Rendario.Common.Quantities
 {
-    using System;
     using System.Linq;
 
     using Rendario.Common.Types;

@@ -2,8 +2,6 @@ namespace Rendario.Common.Types
 {
     using System;
 
-    using Rendario.Common.Types.Processing;
-
     /// <summary>
     /// Holds the prefix as enum which is used for the unit creation
     /// It contains also the prifix exponents and the prefix symbols

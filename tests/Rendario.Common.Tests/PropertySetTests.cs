@@ -4,7 +4,6 @@ namespace Rendario.Common.Tests
     using System.Collections.Generic;
     using System.Data.Linq;
     using System.IO;
-    using System.Xml;
     using System.Xml.Serialization;
 
     using Rendario.Common.Quantities;
